@@ -244,7 +244,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2
 			XmlSupport.WriteText(xmlThis, "PageBinding", new PageBindingTranslator(this.nPageBinding));
 			// Floats are written through PersistentFormat, while the integers and booleans use
 			// plain ToString.
-			XmlSupport.WriteText(xmlThis, "GutterWidth", Obvivia.Interfaces.OrderProvider.LegacyFormat2.PersistentFormat.ToString(this.nGutterWidth));
+			XmlSupport.WriteText(xmlThis, "GutterWidth", PersistentFormat.ToString(this.nGutterWidth));
 			XmlSupport.WriteText(xmlThis, "SupportsTemplateAutofill", this.bSupportsTemplateAutofill.ToString());
 			XmlSupport.WriteText(xmlThis, "SupportsPhotoAutofill", this.bSupportsPhotoAutofill.ToString());
 			XmlSupport.WriteText(xmlThis, "ReadOnly", this.bReadOnly.ToString());
@@ -489,11 +489,11 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2
 		public void SaveToXml(XmlElement xmlThis)
 		{
 			XmlSupport.WriteText(xmlThis, "Width", PersistentFormat.ToString(this.nWidth));
-			XmlSupport.WriteText(xmlThis, "Height", Obvivia.Interfaces.OrderProvider.LegacyFormat2.PersistentFormat.ToString(this.nHeight));
+			XmlSupport.WriteText(xmlThis, "Height", PersistentFormat.ToString(this.nHeight));
 			XmlSupport.WriteText(xmlThis, "TrimLeft", PersistentFormat.ToString(this.nTrimLeft));
-			XmlSupport.WriteText(xmlThis, "TrimTop", Obvivia.Interfaces.OrderProvider.LegacyFormat2.PersistentFormat.ToString(this.nTrimTop));
-			XmlSupport.WriteText(xmlThis, "TrimRight", Obvivia.Interfaces.OrderProvider.LegacyFormat2.PersistentFormat.ToString(this.nTrimRight));
-			XmlSupport.WriteText(xmlThis, "TrimBottom", Obvivia.Interfaces.OrderProvider.LegacyFormat2.PersistentFormat.ToString(this.nTrimBottom));
+			XmlSupport.WriteText(xmlThis, "TrimTop", PersistentFormat.ToString(this.nTrimTop));
+			XmlSupport.WriteText(xmlThis, "TrimRight", PersistentFormat.ToString(this.nTrimRight));
+			XmlSupport.WriteText(xmlThis, "TrimBottom", PersistentFormat.ToString(this.nTrimBottom));
 		}
 	}
 
