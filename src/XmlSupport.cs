@@ -683,6 +683,9 @@ namespace Obvivia.Interfaces.OrderProvider
                     return nDefault;
 
                 string s = ReadText(xml, Name);
+                if (s == "")
+                    return nDefault;
+
                 return PersistentFormat.ParseSingle(s);
             }
             catch (Exception ex)
@@ -826,6 +829,9 @@ namespace Obvivia.Interfaces.OrderProvider
                     return nDefault;
 
                 string s = ReadText(xml);
+                if (s == "")
+                    return nDefault;
+
                 return PersistentFormat.ParseSingle(s);
             }
             catch
