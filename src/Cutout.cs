@@ -133,13 +133,13 @@ namespace Obvivia.Interfaces.OrderProvider {
 		/// <param name="xmlThis">The xml element to save to.</param>
 		/// <param name="UseEnglishUnits">Whether to save the cutout data in english units instead of metric.</param>
 		public virtual void SaveToXml(XmlElement xmlThis, bool UseEnglishUnits) {
-			// In English units the resolution goes through the same inches conversion as the
-			// offsets, using the shared save rounding.
+			// In English units the offsets are written in inches and the resolution in dots per
+			// inch, as LoadFromXml reads them back.
 			if (UseEnglishUnits) {
 				XmlSupport.WriteText(xmlThis, "OffsetLeft",  PersistentFormat.ToString(MathSupport.ToInches(this.nLeft, ProjectSpec.EnglishSaveRounding)));
 				XmlSupport.WriteText(xmlThis, "OffsetTop",   PersistentFormat.ToString(MathSupport.ToInches(this.nTop, ProjectSpec.EnglishSaveRounding)));
-				XmlSupport.WriteText(xmlThis, "XResolution", PersistentFormat.ToString(MathSupport.ToInches(this.nXResolution, ProjectSpec.EnglishSaveRounding)));
-				XmlSupport.WriteText(xmlThis, "YResolution", PersistentFormat.ToString(MathSupport.ToInches(this.nYResolution, ProjectSpec.EnglishSaveRounding)));
+				XmlSupport.WriteText(xmlThis, "XResolution", PersistentFormat.ToString(MathSupport.ToDPI(this.nXResolution)));
+				XmlSupport.WriteText(xmlThis, "YResolution", PersistentFormat.ToString(MathSupport.ToDPI(this.nYResolution)));
 			}
 			else {
 				XmlSupport.WriteText(xmlThis, "OffsetLeft",  PersistentFormat.ToString(this.nLeft));

@@ -82,16 +82,12 @@ namespace Obvivia.Interfaces.OrderProvider {
 		public override void SaveToXml(XmlElement xmlThis, bool UseEnglishUnits) {
 			base.SaveToXml(xmlThis, UseEnglishUnits);
 
-			// Only the bounds are converted to inches here; the element's origin and resolution
-			// are not written by this element.
-			RectangleF	rcTranslated	= this.rcBounds;
-			if (UseEnglishUnits)
-				rcTranslated			= MathSupport.ToInches(rcTranslated, ProjectSpec.EnglishSaveRounding);
-
-			xmlThis.SetAttribute("left", PersistentFormat.ToString(rcTranslated.Left));
-			xmlThis.SetAttribute("top", PersistentFormat.ToString(rcTranslated.Top));
-			xmlThis.SetAttribute("width", PersistentFormat.ToString(rcTranslated.Width));
-			xmlThis.SetAttribute("height", PersistentFormat.ToString(rcTranslated.Height));
+			// The bounds are in the cutout's own dot coordinates, like the points of paths and
+			// polygons, so they are saved as they are in both unit modes.
+			xmlThis.SetAttribute("left", PersistentFormat.ToString(this.rcBounds.Left));
+			xmlThis.SetAttribute("top", PersistentFormat.ToString(this.rcBounds.Top));
+			xmlThis.SetAttribute("width", PersistentFormat.ToString(this.rcBounds.Width));
+			xmlThis.SetAttribute("height", PersistentFormat.ToString(this.rcBounds.Height));
 		}
 
 		/// <summary>Returns the graphics path that represents this cutout.</summary>

@@ -10,8 +10,9 @@ namespace Obvivia.Interfaces.OrderProvider
 	/// </summary>
 	public class PageDimensions
 	{
-		// Define the rate of acceptable inaccuracy (to account for unit round-tripping)
-		private static float Epsilon = 0.001f;
+		// Define the rate of acceptable inaccuracy (to account for unit round-tripping): English
+		// saves round to ProjectSpec.EnglishSaveRounding decimals of an inch, up to 0.00127 mm.
+		private static float Epsilon = 0.002f;
 
 		/// <summary>
 		/// Compare two dimension values and compute whether or not they come close to each
@@ -22,7 +23,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		/// <returns>Returns true if the values are close to the same, else false</returns>
 		public static bool IsClose(float n1, float n2)
 		{
-			// The test is inclusive, so values exactly 0.001 mm apart still count as equal; this
+			// The test is inclusive, so values exactly 0.002 mm apart still count as equal; this
 			// absorbs float drift from inch/millimetre round trips.
 			return Math.Abs(n1 - n2) <= PageDimensions.Epsilon;
 		}
