@@ -124,8 +124,9 @@ namespace Obvivia.Interfaces.OrderProvider
 		/// <returns>A PageSpec that is a full copy of this one</returns>
 		public PageSpec Clone()
 		{
-			// The Clone constructor does not carry safe margins, so the clone has zero margins.
 			PageSpec Copy = new PageSpec(Width, Height, TrimLeft, TrimTop, TrimRight, TrimBottom, DefaultResolution);
+			// The constructor takes no safe margins, so they are copied on their own.
+			Copy.SetMargin(this);
 			// Segments, cutouts and tab lists are cloned rather than shared, so changes to the
 			// copy do not reach this page.
 			foreach(PageSegment seg in listSegments)

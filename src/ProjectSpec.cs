@@ -340,8 +340,6 @@ namespace Obvivia.Interfaces.OrderProvider
 			//write the basic attributes
 			xmlThis.SetAttribute("Format", FORMAT_CURRENT);
 			xmlThis.SetAttribute("ProjectType", (new ProjectTypeTranslator(ProjectType)).ConvertToString);
-			// Excluded order options are not written here, so a save-and-reload round trip loses
-			// them.
 			if (UseEnglishUnits) xmlThis.SetAttribute("MetricValues", false.ToString());
 			
 			XmlSupport.WriteText(xmlThis, "ID", sID);
@@ -349,6 +347,15 @@ namespace Obvivia.Interfaces.OrderProvider
 			XmlSupport.WriteText(xmlThis, "Name", sName);			
 			XmlSupport.WriteText(xmlThis, "NewsUri", sNewsUri);
 			XmlSupport.WriteText(xmlThis, "RequiresTemplate", bRequiresTemplate.ToString());
+
+			//write the exclusions in the form LoadFromXml reads them
+			if (lstExcludedOrderOptions == null) return;
+			foreach (string sExcludedID in lstExcludedOrderOptions)
+			{
+				XmlElement xmlExclusion = xmlThis.OwnerDocument.CreateElement("ExcludedOrderOption");
+				xmlExclusion.SetAttribute("ID", sExcludedID);
+				xmlThis.AppendChild(xmlExclusion);
+			}
 		}
 
 

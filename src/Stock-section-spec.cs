@@ -118,8 +118,7 @@ namespace Obvivia.Interfaces.OrderProvider
         public List<ProductCoverMaterial> Materials
         {
             // Returns the live list, so callers can add or remove materials directly. SaveToXml
-            // does not write materials and InternalCopy does not copy them, so a clone starts with
-            // an empty list.
+            // does not write materials.
             get { return listMaterials; }
         }
 
@@ -260,6 +259,8 @@ namespace Obvivia.Interfaces.OrderProvider
             this.nWindowOption = ssSource.nWindowOption;
             this.rcWindow = ssSource.rcWindow;
             this.ptPageOffset = ssSource.ptPageOffset;
+            // The clone gets its own list of the source's materials.
+            this.listMaterials = new List<ProductCoverMaterial>(ssSource.listMaterials);
         }      
     }
 
@@ -390,11 +391,11 @@ namespace Obvivia.Interfaces.OrderProvider
         {
             // Load basic attributes
             sCode = xmlThis.GetAttribute("Code");
-            // Code comes from an attribute, while Name and Windowable come from child elements,
+            // Code and Windowable come from attributes, while Name comes from a child element,
             // matching the example XML.
             sName = XmlSupport.ReadText(xmlThis, "Name");
-            // Defaults to false when the element is missing.
-            bWindowable = XmlSupport.ReadText(xmlThis, "Windowable", false);
+            // Defaults to false when the attribute is missing.
+            bWindowable = XmlSupport.Read(xmlThis, "Windowable", false);
 
             // Load color
             foreach (XmlElement xmlColor in xmlThis.SelectNodes("Color"))
