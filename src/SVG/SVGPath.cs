@@ -263,8 +263,9 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
                     // The new figure starts on the next Flush that has at least two points, so a
                     // bare move opens no empty figure.
                     bFigureOpen = false;
-                    ptStart = Target;
                 }
+                // Every move, the first of the path too, sets the point a close returns to.
+                ptStart = Target;
                 lst.Add(Target);
                 ptCurrent = Target;
                 ptControl = Target;
@@ -278,6 +279,8 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
                 Flush();
                 gp.CloseFigure();
                 bFigureOpen = false;
+                // Closing a subpath returns the current point to its start.
+                Move(ptStart, true);
             }
             
             /// <summary>
@@ -389,7 +392,9 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			if(sDValue==string.Empty)
 				return false;
 
-            char last;
+            // Starts as a close, which takes no arguments, so numbers before any command are
+            // read as a command and refused.
+            char last = 'Z';
 
             try
             {
@@ -401,7 +406,12 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 
                 while (true)
                 {
-                    last = parser.ParseChar();
+                    // A group of numbers after a command's arguments repeats that command (after
+                    // M or m as L or l); anything else is read as the next command.
+                    parser.SkipWhitespace();
+                    char next = parser[parser.CurrentElement.Offset];
+                    if (!(char.IsDigit(next) || next == '-' || next == '+' || next == '.') || char.ToUpper(last) == 'Z')
+                        last = parser.ParseChar();
                     // A zero character marks the end of input.
                     if (last == 0)
                         break;
