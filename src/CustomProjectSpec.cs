@@ -6,14 +6,14 @@ namespace Obvivia.Interfaces.OrderProvider
 {
 	/// <summary>
 	/// Holds any number of sections, all read back as user sections, plus a preview section name
-	/// taken from the XML.
+	/// taken from the XML or from an upgraded format-2 project.
 	/// </summary>
 	public class CustomProjectSpec : ProjectSpec
 	{
 		//VARIABLES
 		//-------------------------
 		protected List<SectionSpec> lstSections = new List<SectionSpec>();
-		protected string sPreviewSectionName;
+		protected internal string sPreviewSectionName;
 		
 		//INITIALIZATION
 		//------------------

@@ -109,6 +109,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
         nps.Name = psOld.Name;
         nps.NewsURI = psOld.NewsURI;
         nps.RequiresTemplate = psOld.RequiresTemplate;
+        nps.sPreviewSectionName = psOld.PreviewSectionName;
         // Custom projects keep every legacy section in its original order. Each section is treated
         // as a user section under its own name, with no required names.
         foreach (SectionSpec secOld in psOld.Sections) {
