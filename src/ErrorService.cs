@@ -165,6 +165,7 @@ internal class ErrorService
 
 	private static void InternalSignalError( string sMsg )
 	{
+		InternalSignalError( new Exception( sMsg ) );
 	}
 
 	private static void SignalMessageShowing( string Message )
