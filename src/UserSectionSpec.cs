@@ -426,8 +426,9 @@ namespace Obvivia.Interfaces.OrderProvider
             this.nPageBinding = uSource.nPageBinding;
             this.bAllowTransparentBackground = uSource.bAllowTransparentBackground;            
             // Reads the source through the GutterOptions getter, so a source with an empty list
-            // gains a "Default" option and the copy gets it too.
-            SetGutterOptions(uSource.GutterOptions);
+            // gains a "Default" option and the copy gets it too. Each option is copied, since
+            // GutterWidth changes the first option in place.
+            SetGutterOptions(Array.ConvertAll(uSource.GutterOptions, go => new GutterOption(go.Name, go.Width, go.LayFlat)));
             this.rcBarCode = uSource.rcBarCode;
             this.bCreateWithTemplateAllowed = uSource.bCreateWithTemplateAllowed;
             this.bPhotoAutofillAllowed = uSource.bPhotoAutofillAllowed;
