@@ -21,6 +21,9 @@ public class CSSParser
 	{
 		sSource = InputSource;
 		nLength = sSource.Length;
+		// The root block stays open, so that every parse has a parent to commit to or roll back
+		// to, the first one too.
+		block = new ParseBlock( this );
 	}
 	
 	public ParseBlock CurrentElement
@@ -359,8 +362,8 @@ public class ParseBlock : IDisposable
 	
 	/// <summary>
 	/// Without Commit the parent offset is left alone, which is what rolls back the read. A block
-	/// with no parent never restores CurrentElement, so after the first block the parser keeps it
-	/// as current.
+	/// with no parent, the parser's root block, never restores CurrentElement, so the parser keeps
+	/// it as current.
 	/// </summary>
 	protected void Dispose( bool Disposing )
 	{

@@ -95,6 +95,8 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 		{
 			CSSParser Parser = new CSSParser("  -1.5e2 font-size: 'a \\'b' !important #ff8000 #abc url(");
 
+			// A read that fails gives its characters back, the first read too.
+			Assert.False(Parser.ParseChar('+'));
 			Assert.Equal(-150f, Parser.ParseNumber());
 			Assert.Equal("font-size", Parser.ParseSymbol());
 			Assert.False(Parser.ParseChar(';'));
