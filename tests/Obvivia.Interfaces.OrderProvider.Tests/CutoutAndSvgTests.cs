@@ -10,25 +10,11 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 	/// <summary>Cutouts, SVG path data, the CSS tokenizer, shape providers and math helpers.</summary>
 	public class CutoutAndSvgTests
 	{
-		static RectangleF Bounds(GraphicsPath Path)
-		{
-			using (Path)
-				return Path.GetBounds();
-		}
-
 		static GraphicsPath SvgPath(string PathData)
 		{
 			SVGPathProvider Provider = new SVGPathProvider();
 			Provider.LoadFromXml(TestXml.Parse("<path d='" + PathData + "'/>"));
 			return Provider.CreatePath();
-		}
-
-		static void AssertClose(RectangleF Expected, RectangleF Actual)
-		{
-			Assert.Equal(Expected.X, Actual.X, 2);
-			Assert.Equal(Expected.Y, Actual.Y, 2);
-			Assert.Equal(Expected.Width, Actual.Width, 2);
-			Assert.Equal(Expected.Height, Actual.Height, 2);
 		}
 
 		[Fact]
@@ -41,7 +27,7 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Shape.LoadFromXml(xmlCutout);
 			// Each point p maps to (p + origin) / resolution.
 			RectangleF rcExpected = new RectangleF(5f, 5f, 60f, 40f);
-			AssertClose(rcExpected, Bounds(Shape.GetGraphicsPath()));
+			TestXml.AssertClose(rcExpected, TestXml.Bounds(Shape.GetGraphicsPath()));
 
 			foreach (bool bEnglish in new[] { false, true })
 			{
@@ -51,20 +37,20 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 					xmlSaved.SelectSingleNode("gpelements").ChildNodes.Cast<XmlNode>().Select(n => n.Name));
 				Cutout Reloaded = new Cutout();
 				Reloaded.LoadFromXml(xmlSaved, bEnglish);
-				AssertClose(rcExpected, Bounds(Reloaded.GetGraphicsPath()));
+				TestXml.AssertClose(rcExpected, TestXml.Bounds(Reloaded.GetGraphicsPath()));
 			}
-			AssertClose(rcExpected, Bounds(((Cutout)Shape.Clone()).GetGraphicsPath()));
+			TestXml.AssertClose(rcExpected, TestXml.Bounds(((Cutout)Shape.Clone()).GetGraphicsPath()));
 		}
 
 		[Fact]
 		public void SvgPathDataBecomesAGraphicsPath()
 		{
-			AssertClose(new RectangleF(0f, 0f, 10f, 20f), Bounds(SvgPath("M0,0 H10 V20 h-10 z")));
+			TestXml.AssertClose(new RectangleF(0f, 0f, 10f, 20f), TestXml.Bounds(SvgPath("M0,0 H10 V20 h-10 z")));
 			// Curves are flattened to within a quarter unit.
-			RectangleF rcCurve = Bounds(SvgPath("M0 0 Q10 -10 20 0"));
+			RectangleF rcCurve = TestXml.Bounds(SvgPath("M0 0 Q10 -10 20 0"));
 			Assert.Equal(20f, rcCurve.Width);
 			Assert.InRange(rcCurve.Top, -5f, -4.75f);
-			RectangleF rcArc = Bounds(SvgPath("M0 10 A10 10 0 0 1 20 10"));
+			RectangleF rcArc = TestXml.Bounds(SvgPath("M0 10 A10 10 0 0 1 20 10"));
 			Assert.Equal(20f, rcArc.Width, 2);
 			Assert.InRange(rcArc.Top, 0f, 0.25f);
 		}
@@ -77,8 +63,8 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 				Assert.Equal(new[] { new PointF(0f, 0f), new PointF(10f, 0f), new PointF(10f, 10f) }, gpPath.PathPoints);
 				Assert.Equal((byte)PathPointType.CloseSubpath, (byte)(gpPath.PathTypes.Last() & (byte)PathPointType.CloseSubpath));
 			}
-			AssertClose(new RectangleF(0f, 0f, 10f, 10f), Bounds(SvgPath("m0 0 l10 0 0 10 z")));
-			AssertClose(new RectangleF(10f, 10f, 10f, 10f), Bounds(SvgPath("M10 10 20 20")));
+			TestXml.AssertClose(new RectangleF(0f, 0f, 10f, 10f), TestXml.Bounds(SvgPath("m0 0 l10 0 0 10 z")));
+			TestXml.AssertClose(new RectangleF(10f, 10f, 10f, 10f), TestXml.Bounds(SvgPath("M10 10 20 20")));
 		}
 
 		[Fact]
@@ -119,8 +105,8 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 		{
 			RectangleF rcShape = new RectangleF(1f, 2f, 30f, 40f);
 
-			AssertClose(rcShape, Bounds(new EllipsePathProvider(rcShape).CreatePath()));
-			AssertClose(rcShape, Bounds(new RectanglePathProvider(rcShape).CreatePath()));
+			TestXml.AssertClose(rcShape, TestXml.Bounds(new EllipsePathProvider(rcShape).CreatePath()));
+			TestXml.AssertClose(rcShape, TestXml.Bounds(new RectanglePathProvider(rcShape).CreatePath()));
 		}
 
 		[Fact]

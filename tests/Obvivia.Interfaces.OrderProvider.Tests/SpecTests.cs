@@ -107,12 +107,7 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Assert.Equal("False", xmlSaved.GetAttribute("MetricValues"));
 			Assert.Equal(Prints.PagesSection.PageSpec, Copy.PagesSection.PageSpec);
 			Assert.True(PageDimensions.IsClose(Prints.PagesSection.PageSpec, Copy.PagesSection.PageSpec));
-			RectangleF rcOriginal = Prints.PagesSection.PageSpec.GetTrimCutout().GetBounds();
-			RectangleF rcCopy = Copy.PagesSection.PageSpec.GetTrimCutout().GetBounds();
-			Assert.Equal(rcOriginal.X, rcCopy.X, 2);
-			Assert.Equal(rcOriginal.Y, rcCopy.Y, 2);
-			Assert.Equal(rcOriginal.Width, rcCopy.Width, 2);
-			Assert.Equal(rcOriginal.Height, rcCopy.Height, 2);
+			TestXml.AssertClose(TestXml.Bounds(Prints.PagesSection.PageSpec.GetTrimCutout()), TestXml.Bounds(Copy.PagesSection.PageSpec.GetTrimCutout()));
 		}
 
 		[Fact]

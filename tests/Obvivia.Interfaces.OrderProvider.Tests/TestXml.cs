@@ -1,12 +1,30 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Xml;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Obvivia.Interfaces.OrderProvider.Tests
 {
-	/// <summary>Spec XML that the tests load, and XML helpers.</summary>
+	/// <summary>Spec XML that the tests load, and XML and geometry helpers.</summary>
 	static class TestXml
 	{
+		/// <summary>The bounds of a path, which is disposed.</summary>
+		public static RectangleF Bounds(GraphicsPath Path)
+		{
+			using (Path)
+				return Path.GetBounds();
+		}
+
+		public static void AssertClose(RectangleF Expected, RectangleF Actual)
+		{
+			Assert.Equal(Expected.X, Actual.X, 2);
+			Assert.Equal(Expected.Y, Actual.Y, 2);
+			Assert.Equal(Expected.Width, Actual.Width, 2);
+			Assert.Equal(Expected.Height, Actual.Height, 2);
+		}
+
 		public static XmlElement Parse(string Xml)
 		{
 			XmlDocument xmlDoc = new XmlDocument();
