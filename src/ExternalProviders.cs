@@ -59,11 +59,10 @@ namespace Obvivia.Interfaces.OrderProvider
 				Type	tAssembly = null;
 				
 				// Takes the first exported type that ProductProvider is assignable from. Abstract
-				// types are not skipped, so the base type itself or an abstract subclass can be
-				// chosen, and its constructor call then fails.
+				// types are skipped, as they can never be created.
 				foreach ( Type t in assem.GetExportedTypes() )
 				{
-					if ( tBase.IsAssignableFrom( t ) )
+					if ( tBase.IsAssignableFrom( t ) && !t.IsAbstract )
 					{
 						tAssembly = t;
 						break;

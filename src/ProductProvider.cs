@@ -221,11 +221,9 @@ namespace Obvivia.Interfaces.OrderProvider
         /// <returns>Return <c>false</c> and empty array and <c>null</c> for <paramref name="BuildProject"/> if this <see cref="TargetProject"/> cannot be ordered.</returns>
         public virtual bool PrepareOrder(ProjectSpec TargetProject, string TargetID, out ProjectSpec BuildProject, out OrderWrapperEx BuildOrder)
         {
-            // Both outputs are null but the result is true. Callers must check for null outputs
-            // and not rely on the return value alone.
             BuildProject = null;
             BuildOrder = null;
-            return true;
+            return false;
         }
 
         /// <summary>

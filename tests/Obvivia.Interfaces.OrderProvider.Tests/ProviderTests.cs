@@ -93,7 +93,7 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Assert.Empty(Provider.GetCategoryProjectSpecs("Wedding"));
 			Assert.Empty(Provider.GetOrderProjectOptions(null));
 			Assert.False(Provider.CanOrder(null));
-			Assert.True(Provider.PrepareOrder(null, "1", out BuildProject, out BuildOrder));
+			Assert.False(Provider.PrepareOrder(null, "1", out BuildProject, out BuildOrder));
 			Assert.Null(BuildProject);
 			Assert.Null(BuildOrder);
 			Assert.False(Provider.Order(null));
@@ -103,12 +103,15 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Assert.Equal(string.Empty, Provider.GetString("Title"));
 		}
 
-		/// <summary>Compiles a plug-in X/X.dll under Root whose provider class has the given constructor.</summary>
-		static void BuildPlugin(string Root, string Name, string Constructor)
+		/// <summary>Compiles a plug-in X/X.dll under Root whose provider class has the given constructor,
+		/// derived through an abstract provider class declared first when AbstractBase is given.</summary>
+		static void BuildPlugin(string Root, string Name, string Constructor, string AbstractBase = null)
 		{
 			string sFolder = Path.Combine(Root, Name);
 			Directory.CreateDirectory(sFolder);
-			string sSource = "public class " + Name + " : Obvivia.Interfaces.OrderProvider.ProductProvider {" +
+			string sBase = "Obvivia.Interfaces.OrderProvider.ProductProvider";
+			string sSource = (AbstractBase == null ? "" : "public abstract class " + AbstractBase + " : " + sBase + " { } ") +
+				"public class " + Name + " : " + (AbstractBase ?? sBase) + " {" +
 				" static string sFolder; " + Constructor +
 				" public override void Initialize(string LocalDataFolder) { sFolder = LocalDataFolder; }" +
 				" public override string ID { get { return \"" + Name + "\"; } }" +
@@ -141,6 +144,15 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Assert.Equal("LoadablePlugin", Provider.ID);
 			Assert.Equal("/data/providers", Provider.Name);
 			Assert.Empty(ExternalProviders.GetProviders(Path.Combine(sRoot, "Missing"), "/data/providers"));
+		}
+
+		[Fact]
+		public void AbstractProviderClassExportedFirstIsPassedOver()
+		{
+			string sRoot = NewFolder();
+			BuildPlugin(sRoot, "DerivedPlugin", "public DerivedPlugin() { }", "BaseProvider");
+
+			Assert.Equal("DerivedPlugin", Assert.Single(ExternalProviders.GetProviders(sRoot, "/data/providers")).ID);
 		}
 
 		[Fact]
