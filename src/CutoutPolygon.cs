@@ -45,8 +45,8 @@ namespace Obvivia.Interfaces.OrderProvider {
 		public override void LoadFromXml(XmlElement xmlThis, bool ConvertToMetric) {
 			base.LoadFromXml(xmlThis, ConvertToMetric);
 
-			// The SVG points list is read as x,y pairs; parsing stops at the first x with no comma
-			// after it, so any later pairs are ignored.
+			// The SVG points list is read as x,y pairs; a comma may stand between any two numbers,
+			// and parsing stops at the first thing that is not a number.
 			if (xmlThis.Name == Cutout.NODE_SVGPOLYGON) {
 				string						strPoints		= xmlThis.GetAttribute("points");
 				Obvivia.Interfaces.OrderProvider.SVG.CSSParser				cssParser		= new Obvivia.Interfaces.OrderProvider.SVG.CSSParser(strPoints);
@@ -54,12 +54,12 @@ namespace Obvivia.Interfaces.OrderProvider {
 				List<PointF>				lstPoints		= new List<PointF>();
 				while (!cssParser.EOS) {
 					float					nX				= cssParser.ParseNumber();
-					if (!cssParser.ParseChar(','))
-						break;
+					cssParser.ParseChar(',');
 					float					nY				= cssParser.ParseNumber();
-					// Whitespace is skipped only after each complete pair, so points separated by
-					// commas instead of spaces are not read.
-					cssParser.SkipWhitespace();
+					if (float.IsNaN(nX) || float.IsNaN(nY))
+						break;
+					// Each read skips the whitespace before it, so only a comma is taken here.
+					cssParser.ParseChar(',');
 					lstPoints.Add(new PointF(nX, nY));
 				}
 				this.pointsPolygon						= lstPoints.ToArray();

@@ -593,8 +593,8 @@ internal class NumberAccumulator
 	
 	private bool ParsePeriod()
 	{
-		// Only valid in First state
-		if ( nState != ParseState.First )
+		// Valid before the first digit, as in ".5", or after the integer digits
+		if ( nState != ParseState.Initial && nState != ParseState.First )
 			return false;
 		
 		nState = ParseState.Second;

@@ -198,9 +198,11 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
                 PointF pt1 = lst[0];
                 float A = pt2.X - pt1.X;
                 float B = pt2.Y - pt1.Y;
-                // If pt2 equals pt1, d is zero and the division below gives NaN or infinity; NaN
-                // fails the comparison, so the point counts as flat.
+                // If pt2 equals pt1 there is no line to measure against, and the path has come
+                // back on itself, so the point is not flat and the pending lines are kept.
                 float d = (float)Math.Sqrt(A * A + B * B);
+                if (d == 0)
+                    return false;
 
                 for (int i = 1; i < lst.Count; i++)
                 {

@@ -68,6 +68,34 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 		}
 
 		[Fact]
+		public void NumbersMayStartWithTheirPeriod()
+		{
+			TestXml.AssertClose(new RectangleF(0f, 0f, 0.5f, 0.5f), TestXml.Bounds(SvgPath("M0 0 L.5 .5")));
+			TestXml.AssertClose(new RectangleF(0f, 0f, 1.5f, 0.5f), TestXml.Bounds(SvgPath("M0 0 L1.5.5")));
+		}
+
+		[Fact]
+		public void PathThatGoesOutAndBackKeepsBothLines()
+		{
+			TestXml.AssertClose(new RectangleF(0f, 0f, 10f, 10f), TestXml.Bounds(SvgPath("M0 0 L10 0 L0 0 L0 10")));
+		}
+
+		[Fact]
+		public void PolygonPointsMaySeparateTheirNumbersWithCommasOrWhitespace()
+		{
+			PointF[] ptsFirst = null;
+			foreach (string sPoints in new[] { "0,0 10,0 10,10", "0 0 10 0 10 10", "0,0,10,0,10,10" })
+			{
+				Cutout Shape = new Cutout();
+				Shape.LoadFromXml(TestXml.Parse("<Cutout><XResolution>1</XResolution><YResolution>1</YResolution><svgelements><polygon points='" + sPoints + "'/></svgelements></Cutout>"));
+				ptsFirst = ptsFirst ?? Shape.GetGraphicsPath().PathPoints;
+				Assert.Equal(ptsFirst, Shape.GetGraphicsPath().PathPoints);
+			}
+			// libgdiplus repeats the first point to close the polygon.
+			Assert.Equal(new[] { new PointF(0f, 0f), new PointF(10f, 0f), new PointF(10f, 10f) }, ptsFirst.Take(3));
+		}
+
+		[Fact]
 		public void RelativeMoveAfterCloseStartsFromTheSubpathStart()
 		{
 			using (GraphicsPath gpPath = SvgPath("M0 0 L10 0 L10 10 z m5 5 l1 0"))
