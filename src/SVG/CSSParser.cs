@@ -445,7 +445,7 @@ public class ParseBlock : IDisposable
 }
 
 /// <summary>
-/// State machine for [sign]digits[.digits][e[sign]digits]. Parse returns false on the first
+/// State machine for [sign][digits][.digits][e[sign]digits]. Parse returns false on the first
 /// character that cannot continue the number, and that character has already been counted as read.
 /// </summary>
 internal class NumberAccumulator
