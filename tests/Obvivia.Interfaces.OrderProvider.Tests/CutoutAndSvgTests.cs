@@ -88,8 +88,11 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			{
 				Cutout Shape = new Cutout();
 				Shape.LoadFromXml(TestXml.Parse("<Cutout><XResolution>1</XResolution><YResolution>1</YResolution><svgelements><polygon points='" + sPoints + "'/></svgelements></Cutout>"));
-				ptsFirst = ptsFirst ?? Shape.GetGraphicsPath().PathPoints;
-				Assert.Equal(ptsFirst, Shape.GetGraphicsPath().PathPoints);
+				PointF[] ptsPolygon;
+				using (GraphicsPath gpPolygon = Shape.GetGraphicsPath())
+					ptsPolygon = gpPolygon.PathPoints;
+				ptsFirst = ptsFirst ?? ptsPolygon;
+				Assert.Equal(ptsFirst, ptsPolygon);
 			}
 			// libgdiplus repeats the first point to close the polygon.
 			Assert.Equal(new[] { new PointF(0f, 0f), new PointF(10f, 0f), new PointF(10f, 10f) }, ptsFirst.Take(3));
