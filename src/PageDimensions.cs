@@ -333,9 +333,8 @@ namespace Obvivia.Interfaces.OrderProvider
 		/// <returns>True if they are close enough to each other</returns>
 		public override bool Equals(object obj)
 		{
-			// The cast throws for a non-PageDimensions argument, and null yields false through
-			// Compare.
-			return this.Compare((PageDimensions)obj);
+			// Null and any object that is not a PageDimensions yield false through Compare.
+			return this.Compare(obj as PageDimensions);
 		}
 
 		/// <summary>

@@ -257,6 +257,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			mat.Scale(Dpmm, Dpmm, MatrixOrder.Append);
 
 			result.Transform(mat);
+			mat.Dispose();
 
 			return result;
 		}
@@ -336,6 +337,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			mat.Scale(Dpmm, Dpmm, MatrixOrder.Append);
 
 			result.Transform(mat);
+			mat.Dispose();
 
 			return result;
 		}

@@ -118,7 +118,7 @@ namespace Obvivia.Interfaces.OrderProvider
                 if (s == "")
                     return nDefault;
 
-                return Convert.ToDouble(s);
+                return Convert.ToDouble(s, NumberFormatInfo.InvariantInfo);
             }
             catch
             {
@@ -209,11 +209,12 @@ namespace Obvivia.Interfaces.OrderProvider
 
         /// <summary>
         /// Example: 24 March 2005 at 15:30:00.000 gives "G2005-03-24-15-30-00-000". Literal dashes
-        /// keep the output the same in every culture. The Kind and time zone are not stored.
+        /// and the invariant culture's Gregorian calendar keep the output the same in every
+        /// culture. The Kind and time zone are not stored.
         /// </summary>
         public static string MakeDateTimeString(DateTime dt)
         {
-            return ("G" + dt.ToString("yyyy'-'MM'-'dd'-'HH'-'mm'-'ss'-'fff"));
+            return ("G" + dt.ToString("yyyy'-'MM'-'dd'-'HH'-'mm'-'ss'-'fff", DateTimeFormatInfo.InvariantInfo));
         }
 
         /// <summary>
@@ -527,10 +528,12 @@ namespace Obvivia.Interfaces.OrderProvider
             else
             {
                 // For other streams the stream must be seekable, so that Length works, and must be
-                // positioned at its start. A single Read call may return fewer bytes than
-                // requested; any unread remainder stays zero in the output.
+                // positioned at its start. Read may return fewer bytes than requested, so it is
+                // called until the buffer is full or the stream ends.
                 byte[] buf = new byte[InStream.Length];
-                InStream.Read(buf, 0, (int)InStream.Length);
+                int nRead = 0, n;
+                while (nRead < buf.Length && (n = InStream.Read(buf, nRead, buf.Length - nRead)) > 0)
+                    nRead += n;
                 xText = xml.OwnerDocument.CreateTextNode(AddLinefeeds(Convert.ToBase64String(buf)));
             }
             xml.AppendChild(xText);
@@ -586,7 +589,7 @@ namespace Obvivia.Interfaces.OrderProvider
             if (null == xml) return null;
 
             Image Result = null;
-            while (XmlNodeType.Text != xml.NodeType && XmlNodeType.EndElement != xml.NodeType) xml.Read();
+            while (!xml.EOF && XmlNodeType.Text != xml.NodeType && XmlNodeType.EndElement != xml.NodeType) xml.Read();
 
             if (xml.NodeType == XmlNodeType.Text)
             {
@@ -597,7 +600,7 @@ namespace Obvivia.Interfaces.OrderProvider
                     Result = Image.FromStream(ms);
             }
 
-            while (xml.NodeType != XmlNodeType.EndElement) xml.Read();
+            while (!xml.EOF && xml.NodeType != XmlNodeType.EndElement) xml.Read();
             // Steps past the end tag so the caller resumes at the next sibling.
             xml.Read();
 
@@ -723,10 +726,8 @@ namespace Obvivia.Interfaces.OrderProvider
                     return dtDefault;
 
                 string s = ReadText(xml, Name);
-                // The default is not passed to ParseDateTime here. An empty or unparsable value
-                // returns today's date, and dtDefault is used only when xml is null or an
-                // exception escapes.
-                return (ParseDateTime(s, DateTime.Today));
+                // An empty or unparsable value returns dtDefault, as a missing xml does.
+                return (ParseDateTime(s, dtDefault));
             }
             catch (Exception ex)
             {
