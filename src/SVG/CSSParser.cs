@@ -133,8 +133,11 @@ public class CSSParser
 				bContinue = na.Parse( pb.NextChar() );
 
 			// The accumulator has already used the character that ended the number, so it is put
-			// back. For "12px" the offset ends on 'p'.
+			// back. For "12px" the offset ends on 'p'. An 'e' that no exponent followed starts a
+			// unit, so it is put back too: for "12em" the offset ends on 'e'.
 			pb.Unread();
+			if ( na.IsExponentStart )
+				pb.Unread();
 			
 			// A leading sign alone, as in "-", also counts as a value: HasValue only checks the
 			// state has left Initial, so "-" returns -0.
@@ -252,7 +255,8 @@ public class CSSParser
 
 			pb.Unread();
 			
-			// Exactly six digits are read in pairs: "#FF8000" gives r=255, g=128, b=0.
+			// Exactly six digits are read in pairs: "#FF8000" gives r=255, g=128, b=0. Exactly
+			// three are doubled: "#F80" gives r=255, g=136, b=0. Any other count is refused.
 			if ( lstCharacterValues.Count == 6 )
 			{
 				int r, g, b;
@@ -265,7 +269,7 @@ public class CSSParser
 				pb.Commit();
 				return true;
 			}
-			else if ( lstCharacterValues.Count >= 3 )
+			else if ( lstCharacterValues.Count == 3 )
 			{
 				int r, g, b;
 				r = 16 * lstCharacterValues[ 0 ] + lstCharacterValues[ 0 ];
@@ -527,6 +531,14 @@ internal class NumberAccumulator
 		}
 	}
 	
+	public bool IsExponentStart
+	{
+		get
+		{
+			return ( nState == ParseState.StartExponent );
+		}
+	}
+	
 	public double Value
 	{
 		get
@@ -688,7 +700,8 @@ internal class LiteralAccumulator
 			}
 			return false;
 		case ParseState.Active:
-			if ( c == cQuote )
+			// The end of the source, read as '\0', closes a literal that has no closing quote.
+			if ( c == cQuote || c == '\0' )
 				return false;
 			
 			if ( c == '\\' )

@@ -82,6 +82,16 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 				ptTarget = Points.Add(ptCurrent, ptTarget);
 			}
 
+			// As SVG requires, an arc that ends where it starts is left out, and one with a zero
+			// radius is a straight line to its end point.
+			if (ptTarget == ptCurrent)
+				return;
+			if (nRx == 0 || nRy == 0)
+			{
+				Context.Add(ptTarget);
+				return;
+			}
+
 			// Values that matter.
 			// bLargeArc, bSweep
 			// p1 = point 1 = current
@@ -262,6 +272,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 					fCurrentAngle += fStepAngle;
 				}
 			}
+			m.Dispose();
 		}
 		#endregion
 	}

@@ -56,6 +56,13 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 		}
 
 		[Fact]
+		public void ArcWithAZeroRadiusIsALineAndArcToItsStartIsLeftOut()
+		{
+			using (GraphicsPath gpPath = SvgPath("M0 0 A0 5 0 0 1 10 0 A5 5 0 0 1 10 0"))
+				Assert.Equal(new[] { new PointF(0f, 0f), new PointF(10f, 0f) }, gpPath.PathPoints);
+		}
+
+		[Fact]
 		public void RepeatedArgumentsRepeatTheCommand()
 		{
 			using (GraphicsPath gpPath = SvgPath("M0 0 L10 0 10 10 Z"))
@@ -128,6 +135,19 @@ namespace Obvivia.Interfaces.OrderProvider.Tests
 			Assert.True(float.IsNaN(Parser.ParseNumber()));
 			Assert.False(Parser.ParsePattern("uri("));
 			Assert.True(Parser.ParsePattern("url("));
+			Assert.True(Parser.EOS);
+		}
+
+		[Fact]
+		public void CssParserLeavesUnitsAndOddColoursAndEndsAnOpenLiteral()
+		{
+			CSSParser Parser = new CSSParser("12em #ff80 'open");
+			Assert.Equal(12f, Parser.ParseNumber());
+			Assert.Equal("em", Parser.ParseSymbol());
+			Color clrFound = Color.Empty;
+			Assert.False(Parser.ParseColor(ref clrFound));
+			Assert.True(Parser.ParsePattern("#ff80"));
+			Assert.Equal("open", Parser.ParseLiteral());
 			Assert.True(Parser.EOS);
 		}
 
