@@ -29,7 +29,8 @@ namespace Obvivia.Interfaces.OrderProvider {
 
 		/// <summary>Adds this cutout elemnet's geometry to the specified graphics path.</summary>
 		public override void AddToGraphicsPath(GraphicsPath GP) {
-			GP.AddPath(this.GetGraphicsPath(), false);
+			using (GraphicsPath gpThis = this.GetGraphicsPath())
+				GP.AddPath(gpThis, false);
 		}
 
 		/// <summary>Loads the cutout from an xml element specified by the caller.</summary>
@@ -101,6 +102,7 @@ namespace Obvivia.Interfaces.OrderProvider {
 			mxTrans.Scale(1.0f / this.nXResolution, 1.0f / this.nYResolution);
 			mxTrans.Translate(this.nLeft, this.nTop);
 			gpRetVal.Transform(mxTrans);
+			mxTrans.Dispose();
 
 			return gpRetVal;
 		}

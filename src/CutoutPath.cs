@@ -32,7 +32,8 @@ namespace Obvivia.Interfaces.OrderProvider {
 
 		/// <summary>Adds this cutout element's geometry to the specified graphics path.</summary>
 		public override void AddToGraphicsPath(GraphicsPath GP) {
-			GP.AddPath(this.GetGraphicsPath(), false);
+			using (GraphicsPath gpThis = this.GetGraphicsPath())
+				GP.AddPath(gpThis, false);
 		}
 
 		/// <summary>Loads the cutaout from an xml element specified by the caller.</summary>
@@ -99,6 +100,7 @@ namespace Obvivia.Interfaces.OrderProvider {
 			mxTrans.Scale(1.0f / this.nXResolution, 1.0f / this.nYResolution);
 			mxTrans.Translate(this.nLeft, this.nTop);
 			gpRetVal.Transform(mxTrans);
+			mxTrans.Dispose();
 			return gpRetVal;
 		}
 
@@ -115,8 +117,8 @@ namespace Obvivia.Interfaces.OrderProvider {
 		protected override void InternalCopy(CutoutElement Source) {
 			base.InternalCopy(Source);
 			CutoutPath		cpSource		= (CutoutPath)Source;
-			this.ptsPath				= (PointF[])cpSource.ptsPath.Clone();
-			this.bPathTypes				= (byte[])cpSource.bPathTypes.Clone();
+			this.ptsPath				= (PointF[])cpSource.ptsPath?.Clone();
+			this.bPathTypes				= (byte[])cpSource.bPathTypes?.Clone();
 		}
 	}
 }

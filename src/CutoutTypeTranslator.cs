@@ -42,6 +42,8 @@ namespace Obvivia.Interfaces.OrderProvider {
 						return Cutout.NODE_GPELLIPSE;
 					case CutoutType.Path:
 						return Cutout.NODE_GPPATH;
+					case CutoutType.Polygon:
+						return Cutout.NODE_GPPOLYGON;
 					case CutoutType.Rectangle:
 						return Cutout.NODE_GPRECT;
 					default:
@@ -66,6 +68,9 @@ namespace Obvivia.Interfaces.OrderProvider {
 						break;
 					case Cutout.NODE_GPPATH:
 						objRetVal	= CutoutType.Path;
+						break;
+					case Cutout.NODE_GPPOLYGON:
+						objRetVal	= CutoutType.Polygon;
 						break;
 					case Cutout.NODE_GPRECT:
 						objRetVal	= CutoutType.Rectangle;
