@@ -47,7 +47,7 @@ namespace Obvivia.Interfaces.OrderProvider
 
         public override ProjectType ProjectType
 		{
-			get { return Obvivia.Interfaces.OrderProvider.ProjectType.BoundBook; }
+			get { return ProjectType.BoundBook; }
 		}
 		public CoverOptionSectionSpec CoverSection
 		{
@@ -145,7 +145,7 @@ namespace Obvivia.Interfaces.OrderProvider
 
 				switch(TargetType)
 				{
-					case Obvivia.Interfaces.OrderProvider.SectionType.Option:
+					case SectionType.Option:
 						ssCover = new CoverOptionSectionSpec(CoverSectionName);
 						ssCover.LoadFromXml(xmlCover, ConvertToMetric);
 						break;
@@ -205,7 +205,7 @@ namespace Obvivia.Interfaces.OrderProvider
         //------------------------------
         public override ProjectType ProjectType
         {
-            get { return Obvivia.Interfaces.OrderProvider.ProjectType.FlipBook; }
+            get { return ProjectType.FlipBook; }
         }
         /// <summary>
         /// Only this overload is overridden; the two-argument load is still the pages one.
@@ -244,7 +244,7 @@ namespace Obvivia.Interfaces.OrderProvider
         //------------------------------
         public override ProjectType ProjectType
         {
-            get { return Obvivia.Interfaces.OrderProvider.ProjectType.Card; }
+            get { return ProjectType.Card; }
         }
  
         //CLONING
@@ -272,7 +272,7 @@ namespace Obvivia.Interfaces.OrderProvider
         //------------------------------
         public override ProjectType ProjectType
         {
-            get { return Obvivia.Interfaces.OrderProvider.ProjectType.CustomAlbumPage; }
+            get { return ProjectType.CustomAlbumPage; }
         }
 
         //CLONING
@@ -300,7 +300,7 @@ namespace Obvivia.Interfaces.OrderProvider
         //------------------------------
         public override ProjectType ProjectType
         {
-            get { return Obvivia.Interfaces.OrderProvider.ProjectType.Calendar; }
+            get { return ProjectType.Calendar; }
         }
 
 

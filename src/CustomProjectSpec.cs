@@ -26,7 +26,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		//-----------------------
 		public override ProjectType ProjectType
 		{
-			get { return Obvivia.Interfaces.OrderProvider.ProjectType.Other; }
+			get { return ProjectType.Other; }
 		}
 		public override string PreviewSectionName
 		{

@@ -51,7 +51,7 @@ namespace Obvivia.Interfaces.OrderProvider {
 			// SVG path data is converted once into GraphicsPath points and types, so after a save
 			// the element is written as a graphics path.
 			if (xmlThis.Name == Cutout.NODE_SVGPATH) {
-				Obvivia.Interfaces.OrderProvider.SVG.SVGPathProvider		gppPath		= new Obvivia.Interfaces.OrderProvider.SVG.SVGPathProvider();
+				SVG.SVGPathProvider		gppPath		= new SVG.SVGPathProvider();
 				gppPath.LoadFromXml(xmlThis);
 				// The arrays are cloned before the temporary path is disposed so that the element
 				// keeps its own copies.

@@ -50,7 +50,7 @@ namespace Obvivia.Interfaces.OrderProvider {
 			// and parsing stops at the first thing that is not a number.
 			if (xmlThis.Name == Cutout.NODE_SVGPOLYGON) {
 				string						strPoints		= xmlThis.GetAttribute("points");
-				Obvivia.Interfaces.OrderProvider.SVG.CSSParser				cssParser		= new Obvivia.Interfaces.OrderProvider.SVG.CSSParser(strPoints);
+				SVG.CSSParser				cssParser		= new SVG.CSSParser(strPoints);
 				cssParser.SkipWhitespace();
 				List<PointF>				lstPoints		= new List<PointF>();
 				while (!cssParser.EOS) {

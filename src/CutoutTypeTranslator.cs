@@ -1,7 +1,5 @@
 using System;
 
-using Obvivia.Interfaces.OrderProvider;
-
 namespace Obvivia.Interfaces.OrderProvider {
 	/// <summary>
 	/// Translates cutout types for xml persistence.

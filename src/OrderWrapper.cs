@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obvivia.Interfaces.OrderProvider;
 
 namespace Obvivia.Interfaces.OrderProvider
 {

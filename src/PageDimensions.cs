@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Xml;
-using Obvivia.Interfaces.OrderProvider;
 
 namespace Obvivia.Interfaces.OrderProvider
 {
@@ -138,8 +137,8 @@ namespace Obvivia.Interfaces.OrderProvider
 		{
 			// The default page is 11 x 8.5 inches, stored in millimetres. Trim and margins stay at
 			// zero.
-			nWidth = Obvivia.Interfaces.OrderProvider.MathSupport.ToMillimeters(11);
-			nHeight = Obvivia.Interfaces.OrderProvider.MathSupport.ToMillimeters(8.5f);
+			nWidth = MathSupport.ToMillimeters(11);
+			nHeight = MathSupport.ToMillimeters(8.5f);
 		}
 
 		/// <summary>
@@ -239,7 +238,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		{
 			// In non-metric regions, whole numbers print without decimals and other values are
 			// tried as common fractions. Metric regions always fall through to two decimals.
-			if (!Obvivia.Interfaces.OrderProvider.MathSupport.IsMetricRegion)
+			if (!MathSupport.IsMetricRegion)
 			{
 				int nRounded = (int)Math.Round(n);
 				// Values within 0.01 of a whole number print as that integer. For example, 10.996

@@ -28,7 +28,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		//---------------------------
 		public override ProjectType ProjectType
 		{
-			get { return Obvivia.Interfaces.OrderProvider.ProjectType.PagePrint; }
+			get { return ProjectType.PagePrint; }
 		}
 		public override string PreviewSectionName
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Xml;
-using Obvivia.Interfaces.OrderProvider;
 
 namespace Obvivia.Interfaces.OrderProvider
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Xml;
-using Obvivia.Interfaces.OrderProvider;
 
 namespace Obvivia.Interfaces.OrderProvider
 {

@@ -18,7 +18,7 @@ namespace Obvivia.Interfaces.OrderProvider
             string strFormat = XmlSupport.Read(xmlThis, "Format", string.Empty);
             if (strFormat != ProjectSpec.FORMAT_CURRENT)
             {
-                return Obvivia.Interfaces.OrderProvider.LegacyFormat2.ProjectSpecFactory.CreateFromXml(xmlThis);
+                return LegacyFormat2.ProjectSpecFactory.CreateFromXml(xmlThis);
             }
             else
             {

@@ -35,12 +35,12 @@ namespace Obvivia.Interfaces.OrderProvider
 
 			switch (TargetType)
 			{
-				case Obvivia.Interfaces.OrderProvider.SectionType.User:
+				case SectionType.User:
 					NewSpec = new UserSectionSpec();
 					NewSpec.LoadFromXml(xmlThis, ConvertToMetric);
 					break;
 
-				case Obvivia.Interfaces.OrderProvider.SectionType.Stock:
+				case SectionType.Stock:
 					NewSpec = new StockCoverSectionSpec();
 					NewSpec.LoadFromXml(xmlThis, ConvertToMetric);
 					break;
@@ -71,7 +71,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		//--------------------------
 		public virtual SectionType SectionType
 		{
-			get { return Obvivia.Interfaces.OrderProvider.SectionType.General; }
+			get { return SectionType.General; }
 		}
 		public string Name
 		{
@@ -152,7 +152,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		//-----------------------
 		public override SectionType SectionType
 		{
-			get { return Obvivia.Interfaces.OrderProvider.SectionType.Option; }
+			get { return SectionType.Option; }
 		}
 		public virtual bool HasUserSection
 		{
@@ -215,7 +215,7 @@ namespace Obvivia.Interfaces.OrderProvider
 
 
 			//load the user section
-			string sSectionType = (new SectionTypeTranslator(Obvivia.Interfaces.OrderProvider.SectionType.User)).ConvertToString;
+			string sSectionType = (new SectionTypeTranslator(SectionType.User)).ConvertToString;
 			XmlNode xmlUserChild = xmlThis.SelectSingleNode(string.Format("OptionSection[@SectionType='{0}']", sSectionType));
 			if (xmlUserChild is XmlElement)
 			{
@@ -224,7 +224,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			}
 
 			//load the stock section
-			sSectionType = (new SectionTypeTranslator(Obvivia.Interfaces.OrderProvider.SectionType.Stock)).ConvertToString;
+			sSectionType = (new SectionTypeTranslator(SectionType.Stock)).ConvertToString;
 			XmlNode xmlStockChild = xmlThis.SelectSingleNode(string.Format("OptionSection[@SectionType='{0}']", sSectionType));
 			if (xmlStockChild is XmlElement)
 			{

@@ -1,14 +1,12 @@
 using System;
 
-using Obvivia.Interfaces.OrderProvider;
-
 namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 	/// <summary>
 	/// Translates PersonalizedCoverOption for xml persistence.
 	/// </summary>
 	class PersonalizedCoverOptionTranslator : XmlTranslator {
 		#region Instance variables
-		private LegacyFormat1.PersonalizedCoverOption			pco;
+		private PersonalizedCoverOption			pco;
 		#endregion
 
 		#region Constructors
@@ -16,7 +14,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 		/// Constructs a personalized cover option translator.
 		/// </summary>
 		/// <param name="Target">The target type of the translator.</param>
-		public PersonalizedCoverOptionTranslator(LegacyFormat1.PersonalizedCoverOption Target) {
+		public PersonalizedCoverOptionTranslator(PersonalizedCoverOption Target) {
 			this.pco	= Target;
 		}
 		#endregion
@@ -30,11 +28,11 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 			get {
 				// Any value not listed is written as "Available".
 				switch (this.pco) {
-					case LegacyFormat1.PersonalizedCoverOption.Available:
+					case PersonalizedCoverOption.Available:
 						return "Available";
-					case LegacyFormat1.PersonalizedCoverOption.NotAvailable:
+					case PersonalizedCoverOption.NotAvailable:
 						return "NotAvailable";
-					case LegacyFormat1.PersonalizedCoverOption.Required:
+					case PersonalizedCoverOption.Required:
 						return "Required";
 					default:
 						return "Available";
@@ -53,13 +51,13 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 				// yields the value given at construction.
 				switch (Target.ToLower()) {
 					case "available":
-						objRetVal	= LegacyFormat1.PersonalizedCoverOption.Available;
+						objRetVal	= PersonalizedCoverOption.Available;
 						break;
 					case "notavailable":
-						objRetVal	= LegacyFormat1.PersonalizedCoverOption.NotAvailable;
+						objRetVal	= PersonalizedCoverOption.NotAvailable;
 						break;
 					case "required":
-						objRetVal	= LegacyFormat1.PersonalizedCoverOption.Required;
+						objRetVal	= PersonalizedCoverOption.Required;
 						break;
 					default:
 						objRetVal	= this.pco;

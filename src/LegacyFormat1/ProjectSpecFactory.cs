@@ -7,7 +7,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 	public class ProjectSpecFactory {
 
 		/// <summary>Creates a project spec from a product spec whose type is retrieved from an xml element.</summary>
-		public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateFromXml(System.Xml.XmlElement xmlThis) {
+		public static ProjectSpec CreateFromXml(System.Xml.XmlElement xmlThis) {
 			ProductType				ptType	= ProductType.Photobook;
 			// An unknown product type string falls back to Photobook through the translator
 			// default; only an exception here is turned into this error.
@@ -38,7 +38,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 
 		/// <summary>Creates a project spec based on a product spec.</summary>
 		/// <param name="Source">The product spec to use as the basis for the project spec.</param>
-		public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateProjectSpec(ProductSpecs Source) {
+		public static ProjectSpec CreateProjectSpec(ProductSpecs Source) {
 			switch (Source.TypeOfProduct) {
 				case ProductType.FixedPagePrint:
 					return ProjectSpecFactory.CreateFixedProjectSpec((FixedPageProductSpecs)Source);
@@ -53,14 +53,14 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 
 		/// <summary>Creates a fixed page project spec from a product spec.</summary>
 		/// <param name="ProductSpecs">The product spec to use as the basis for the project spec.</param>
-		public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateFixedProjectSpec(FixedPageProductSpecs ProductSpecs) {
-			Obvivia.Interfaces.OrderProvider.PageProjectSpec		ppsRetVal		= new Obvivia.Interfaces.OrderProvider.PageProjectSpec();
+		public static ProjectSpec CreateFixedProjectSpec(FixedPageProductSpecs ProductSpecs) {
+			PageProjectSpec		ppsRetVal		= new PageProjectSpec();
 			ppsRetVal.ID															= ProductSpecs.ID;
 			ppsRetVal.Name															= ProductSpecs.Name;
 			ppsRetVal.RequiresTemplate												= false;
 
 			ProductPageDimensions									ppdPage			= ProductSpecs.Page.Dimensions;
-			Obvivia.Interfaces.OrderProvider.PageSpec	psPage			= new Obvivia.Interfaces.OrderProvider.PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
+			PageSpec	psPage			= new PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
 			ppsRetVal.PagesSection.PageSpec											= psPage;
 			ppsRetVal.PagesSection.PagesEditable									= true;
 			ppsRetVal.PagesSection.PageBinding										= PageBinding.None;
@@ -73,8 +73,8 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 
 		/// <summary>Creates a custom page project spec from a product spec.</summary>
 		/// <param name="ProductSpecs">The product spec to use as the basis for the project spec.</param>
-		public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateCustomProjectSpec(CustomPageProductSpecs ProductSpecs) {
-			Obvivia.Interfaces.OrderProvider.PageProjectSpec		ppsRetVal		= new Obvivia.Interfaces.OrderProvider.PageProjectSpec();
+		public static ProjectSpec CreateCustomProjectSpec(CustomPageProductSpecs ProductSpecs) {
+			PageProjectSpec		ppsRetVal		= new PageProjectSpec();
 			ppsRetVal.ID															= ProductSpecs.ID;
 			ppsRetVal.Name															= ProductSpecs.Name;
 			// Unlike the fixed-page spec, PagesEditable is not set here, so it keeps
@@ -82,7 +82,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 			ppsRetVal.RequiresTemplate												= false;
 
 			ProductPageDimensions									ppdPage			= ProductSpecs.Page.Dimensions;
-			Obvivia.Interfaces.OrderProvider.PageSpec	psPage			= new Obvivia.Interfaces.OrderProvider.PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
+			PageSpec	psPage			= new PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
 			ppsRetVal.PagesSection.PageSpec											= psPage;
 			ppsRetVal.PagesSection.PageBinding										= PageBinding.None;
 			ppsRetVal.PagesSection.GutterWidth										= 0.0f;
@@ -93,16 +93,16 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 		
 		/// <summary>Creates a bound book project spec from a product spec.</summary>
 		/// <param name="ProductSpecs">The product spec to use as the basis for the project spec.</param>
-		public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateBookProjectSpec(PhotobookProductSpecs ProductSpecs) {
+		public static ProjectSpec CreateBookProjectSpec(PhotobookProductSpecs ProductSpecs) {
 			BoundBookProjectSpec							bbpsRetVal		= new BoundBookProjectSpec();
-			Obvivia.Interfaces.OrderProvider.StockCoverSectionSpec		scssCover		= null;
-			Obvivia.Interfaces.OrderProvider.UserSectionSpec			ussCover		= null;
+			StockCoverSectionSpec		scssCover		= null;
+			UserSectionSpec			ussCover		= null;
 			bbpsRetVal.ID															= ProductSpecs.ID;
 			bbpsRetVal.Name															= ProductSpecs.Name;
 			bbpsRetVal.RequiresTemplate												= false;
 
 			ProductPageDimensions									ppdPage			= ProductSpecs.Page.Dimensions;
-			Obvivia.Interfaces.OrderProvider.PageSpec	psPage			= new Obvivia.Interfaces.OrderProvider.PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
+			PageSpec	psPage			= new PageSpec(ppdPage.Width, ppdPage.Height, ppdPage.TrimLeft, ppdPage.TrimTop, ppdPage.TrimRight, ppdPage.TrimBottom, ProductSpecs.Page.Resolution);
 			bbpsRetVal.PagesSection.PageSpec										= psPage;
 			bbpsRetVal.PagesSection.PageBinding										= PageBinding.StartLeft;
 			bbpsRetVal.PagesSection.GutterWidth										= ProductSpecs.GutterWidth;
@@ -130,7 +130,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 			if (blnPersonalized) {
 				ProductPageDimensions					ppdCover		= ProductSpecs.Cover.Dimensions;
 				// The cover uses the page resolution, not a resolution of its own.
-				Obvivia.Interfaces.OrderProvider.PageSpec	psCover			= new Obvivia.Interfaces.OrderProvider.PageSpec(ppdCover.Width, ppdCover.Height, ppdCover.TrimLeft, ppdCover.TrimTop, ppdCover.TrimRight, ppdCover.TrimBottom, ProductSpecs.Page.Resolution);
+				PageSpec	psCover			= new PageSpec(ppdCover.Width, ppdCover.Height, ppdCover.TrimLeft, ppdCover.TrimTop, ppdCover.TrimRight, ppdCover.TrimBottom, ProductSpecs.Page.Resolution);
 				ussCover										= new UserSectionSpec("Cover");
 				ussCover.PagesEditable							= true;
 				ussCover.PageSpec								= psCover;
@@ -151,12 +151,12 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1 {
 				// on both sides by the millimetre value of 0.078125, converted by
 				// MathSupport.ToMillimeters.
 				RectangleF			rcFold							= new RectangleF(rcBackCover.Right, rcBackCover.Top, rcFrontCover.Left - rcBackCover.Right, rcFrontCover.Height);
-				rcFold.Inflate(-Obvivia.Interfaces.OrderProvider.MathSupport.ToMillimeters(0.078125f), 0.0f);
+				rcFold.Inflate(-MathSupport.ToMillimeters(0.078125f), 0.0f);
 				
 				// Segments are added in left-to-right order: back cover, spine, front cover.
-				psCover.AddPageSegment(new Obvivia.Interfaces.OrderProvider.PageSegment("Back cover", rcBackCover));
-				psCover.AddPageSegment(new Obvivia.Interfaces.OrderProvider.PageSegment("Spine", rcFold));
-				psCover.AddPageSegment(new Obvivia.Interfaces.OrderProvider.PageSegment("Front cover", rcFrontCover));
+				psCover.AddPageSegment(new PageSegment("Back cover", rcBackCover));
+				psCover.AddPageSegment(new PageSegment("Spine", rcFold));
+				psCover.AddPageSegment(new PageSegment("Front cover", rcFrontCover));
 			}
 			if (blnStock) {
 				scssCover										= new StockCoverSectionSpec("Cover");

@@ -36,11 +36,11 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
     public static ProjectSpec CreateDowngradeSpec(Obvivia.Interfaces.OrderProvider.ProjectSpec SourceSpec) {
       switch (SourceSpec.ProjectType) {
         case Obvivia.Interfaces.OrderProvider.ProjectType.BoundBook:
-          return CreateDowngradeBoundBook((Obvivia.Interfaces.OrderProvider.BoundBookProjectSpec)SourceSpec);
+          return CreateDowngradeBoundBook((BoundBookProjectSpec)SourceSpec);
         case Obvivia.Interfaces.OrderProvider.ProjectType.Calendar:
-          return CreateDowngradeCalendar((Obvivia.Interfaces.OrderProvider.CalendarProjectSpec)SourceSpec);
+          return CreateDowngradeCalendar((CalendarProjectSpec)SourceSpec);
         case Obvivia.Interfaces.OrderProvider.ProjectType.Card:
-          return CreateDowngradeCard((Obvivia.Interfaces.OrderProvider.CardProjectSpec)SourceSpec);
+          return CreateDowngradeCard((CardProjectSpec)SourceSpec);
         case Obvivia.Interfaces.OrderProvider.ProjectType.PagePrint:
           return CreateDowngradePagePrint((PageProjectSpec)SourceSpec);
         default:
@@ -230,16 +230,16 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
       foreach (Obvivia.Interfaces.OrderProvider.SectionSpec CurSec in SourceSpec.Sections) {
         SectionSpec css = null;
         switch (CurSec.SectionType) {
-          case Obvivia.Interfaces.OrderProvider.SectionType.General:
+          case SectionType.General:
             css = CreateDowngradeGeneralSection(CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.Option:
+          case SectionType.Option:
             css = CreateDowngradeOptionSection((CoverOptionSectionSpec)CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.Stock:
+          case SectionType.Stock:
             css = CreateDowngradeStockSection((StockCoverSectionSpec)CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.User:
+          case SectionType.User:
             css = CreateDowngradeUserSection((UserSectionSpec)CurSec);
             break;
         }
@@ -261,10 +261,10 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
       foreach (Obvivia.Interfaces.OrderProvider.SectionSpec CurSec in SourceSpec.Sections) {
         SectionSpec css = null;
         switch (CurSec.SectionType) {
-          case Obvivia.Interfaces.OrderProvider.SectionType.General:
+          case SectionType.General:
             css = CreateDowngradeGeneralSection(CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.User:
+          case SectionType.User:
             css = CreateDowngradeUserSection((UserSectionSpec)CurSec);
             break;
         }
@@ -284,10 +284,10 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
       foreach (Obvivia.Interfaces.OrderProvider.SectionSpec CurSec in SourceSpec.Sections) {
         SectionSpec css = null;
         switch (CurSec.SectionType) {
-          case Obvivia.Interfaces.OrderProvider.SectionType.General:
+          case SectionType.General:
             css = CreateDowngradeGeneralSection(CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.User:
+          case SectionType.User:
             css = CreateDowngradeUserSection((UserSectionSpec)CurSec);
             break;
         }
@@ -307,10 +307,10 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
       foreach (Obvivia.Interfaces.OrderProvider.SectionSpec CurSec in SourceSpec.Sections) {
         SectionSpec css = null;
         switch (CurSec.SectionType) {
-          case Obvivia.Interfaces.OrderProvider.SectionType.General:
+          case SectionType.General:
             css = CreateDowngradeGeneralSection(CurSec);
             break;
-          case Obvivia.Interfaces.OrderProvider.SectionType.User:
+          case SectionType.User:
             css = CreateDowngradeUserSection((UserSectionSpec)CurSec);
             break;
         }
