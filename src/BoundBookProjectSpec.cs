@@ -93,7 +93,7 @@ namespace Obvivia.Interfaces.OrderProvider
 					gfx.DrawRectangle(Pens.DimGray, ThumbnailBounds);
 
 					//draw the spine bound area
-					int nLeftSpine = (int)Math.Round((float)0.04 * ThumbnailBounds.Width);
+					int nLeftSpine = (int)Math.Round(0.04f * ThumbnailBounds.Width);
 					Point ptTop = new Point(nLeftSpine, ThumbnailBounds.Top + 1);
 					Point ptBottom = new Point(nLeftSpine, ThumbnailBounds.Bottom - 1);
 					using (Pen SpinePen = new Pen(Color.FromArgb(220,220,200), 1.0F))
@@ -169,7 +169,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			XmlElement xmlSection = xmlThis.OwnerDocument.CreateElement("Section");
 			// Written after the pages section, which the base save appends first.
 			ssCover.SaveToXml(xmlSection, UseEnglishUnits);
-			xmlThis.AppendChild((XmlNode)xmlSection); 
+			xmlThis.AppendChild(xmlSection); 
 		}
 
 

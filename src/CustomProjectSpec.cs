@@ -101,7 +101,7 @@ namespace Obvivia.Interfaces.OrderProvider
 				//write the section element
 				XmlElement xmlSection = xmlThis.OwnerDocument.CreateElement("Section");
 				SectionDef.SaveToXml(xmlSection, UseEnglishUnits);
-				xmlThis.AppendChild((XmlNode)xmlSection); 
+				xmlThis.AppendChild(xmlSection); 
 			}
 		}
 

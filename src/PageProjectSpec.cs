@@ -96,7 +96,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			//write the pages section element
 			XmlElement xmlSection = xmlThis.OwnerDocument.CreateElement("Section");
 			ssPages.SaveToXml(xmlSection, UseEnglishUnits);
-			xmlThis.AppendChild((XmlNode)xmlSection );
+			xmlThis.AppendChild(xmlSection);
 		}
 
 

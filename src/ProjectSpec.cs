@@ -267,7 +267,7 @@ namespace Obvivia.Interfaces.OrderProvider
 						gfx.FillRectangle(Brushes.Transparent, ThumbnailBounds);
 
 						//we make an inset margin so the outline fits inside the bitmap.
-						float fRegionScaling = ((float)bmpResult.Width - (float)4)/(Spec.PageBounds.Width);
+						float fRegionScaling = (bmpResult.Width - 4f)/(Spec.PageBounds.Width);
 						using (System.Drawing.Drawing2D.GraphicsPath gfxTrimCutout = 
 							Spec.GetTrimCutout(-Spec.TrimLeft, -Spec.TrimTop, fRegionScaling))
 						{

@@ -245,14 +245,14 @@ namespace Obvivia.Interfaces.OrderProvider
 			{
 				XmlElement xmlStockSpec = xmlThis.OwnerDocument.CreateElement("OptionSection");
 				ssStock.SaveToXml(xmlStockSpec, UseEnglishUnits);
-				xmlThis.AppendChild((XmlNode)xmlStockSpec);
+				xmlThis.AppendChild(xmlStockSpec);
 			}
 			if (ssUser != null)
 			{
 				//write the user section element
 				XmlElement xmlUserSpec = xmlThis.OwnerDocument.CreateElement("OptionSection");
 				ssUser.SaveToXml(xmlUserSpec, UseEnglishUnits);
-				xmlThis.AppendChild((XmlNode)xmlUserSpec);
+				xmlThis.AppendChild(xmlUserSpec);
 			}
 		}
 

@@ -420,7 +420,7 @@ namespace Obvivia.Interfaces.OrderProvider
             this.bPagesEditable = uSource.bPagesEditable;
             // The page spec is cloned rather than shared, so editing the copy's page settings
             // leaves the source unchanged.
-            this.specPage = (PageSpec)uSource.specPage.Clone();
+            this.specPage = uSource.specPage.Clone();
             this.nMinPages = uSource.nMinPages;
             this.nMaxPages = uSource.nMaxPages;
             this.nPageBinding = uSource.nPageBinding;

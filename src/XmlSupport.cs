@@ -495,8 +495,8 @@ namespace Obvivia.Interfaces.OrderProvider
 
         static public void WriteText(XmlElement xml, System.Drawing.Size sz)
         {
-            WriteText(xml, "Width", PersistentFormat.ToString((float)sz.Width));
-            WriteText(xml, "Height", PersistentFormat.ToString((float)sz.Height));
+            WriteText(xml, "Width", PersistentFormat.ToString(sz.Width));
+            WriteText(xml, "Height", PersistentFormat.ToString(sz.Height));
         }
 
         static public void WriteText(XmlElement xml, System.Drawing.SizeF sz)

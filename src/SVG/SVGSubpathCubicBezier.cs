@@ -146,14 +146,14 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			}
 
 			// Step value. No need to calculate this initial value
-			float fStep = (float) 1.0 / (nPoints  - 1);
+			float fStep = 1.0f / (nPoints  - 1);
 			float fT = fStep;
 			
 			// No need to include 0 as this is the current point.
 			// No need to include 1 as this will be handled in code after loop.
-			while (((float)1.0 - fT) > 5e-06)
+			while ((1.0f - fT) > 5e-06)
 			{
-				float fTInverse = (float) 1.0 - fT;
+				float fTInverse = 1.0f - fT;
 				float k1 = fTInverse * fTInverse * fTInverse;
 				float k2 = 3 * fT * fTInverse * fTInverse;
 				float k3 = 3 * fT * fT * fTInverse;

@@ -134,7 +134,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			phi = nPhi;
 
 			// If phi value greater than 360 the trig functions don't like it.
-			phi %= (float)360.0;
+			phi %= 360.0f;
 			float phiInRadians = MathSupport.DegressToRadians(phi);
 			float cosphi = (float) Math.Cos(phiInRadians);
 			float sinphi = (float)Math.Sin(phiInRadians);
@@ -177,8 +177,8 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			float cxp = coeff * (rx * yp / ry);
 			float cyp = coeff * -(ry * x1p / rx);
 
-			float sx2 = (x1 + x2) / (float)2.0;
-			float sy2 = (y1 + y2) / (float)2.0;
+			float sx2 = (x1 + x2) / 2.0f;
+			float sy2 = (y1 + y2) / 2.0f;
 			// Rotates the center back out of the ellipse frame and shifts it to the chord
 			// midpoint.
 			cx = sx2 + ((cosphi * cxp) - (sinphi * cyp));

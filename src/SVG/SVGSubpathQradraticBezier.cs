@@ -114,17 +114,17 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			}
 
 			// Step value. No need to calculate this initial value
-			float fStep = (float) 1.0 / (nPoints  - 1);
+			float fStep = 1.0f / (nPoints  - 1);
 			float fT = fStep;
 			
 			// No need to include 0 as this is the current point.
 			// No need to include 1 as this will be handled in code after loop.
-			while (((float)1.0 - fT) > 5e-06)
+			while ((1.0f - fT) > 5e-06)
 			{
 				// Calculate the three coefficients
 				float k1, k2, k3;
-				k1 = ((float)1.0 - fT) * ((float)1.0 - fT);
-				k2 = 2 * ((float) 1.0 - fT) * fT;
+				k1 = (1.0f - fT) * (1.0f - fT);
+				k2 = 2 * (1.0f - fT) * fT;
 				k3 = fT * fT;
 
 				// Calculate the components of the point.
