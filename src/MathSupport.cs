@@ -247,21 +247,18 @@ namespace Obvivia.Interfaces.OrderProvider {
     /// </summary>
     public static bool IsCloseToLine(PointF ptTest, PointF pt1, PointF pt2, float CloseDistance) {
 
-      PointF pt3 = ptTest;
-      PointF pt4 = pt1;
-      PointF pt5 = pt2;
       float tx, ty, lix, liy;	// to is opposite the line from, to/from shouldn't be confused with x/y
       // The endpoint with the smaller X becomes the origin end, so the segment always runs towards
       // increasing X after translation.
       if (pt1.X < pt2.X) {
-        tx = pt4.X; ty = pt4.Y;
-        lix = pt5.X; liy = pt5.Y;
+        tx = pt1.X; ty = pt1.Y;
+        lix = pt2.X; liy = pt2.Y;
       }
       else {
-        tx = pt5.X; ty = pt5.Y;
-        lix = pt4.X; liy = pt4.Y;
+        tx = pt2.X; ty = pt2.Y;
+        lix = pt1.X; liy = pt1.Y;
       }
-      float x = pt3.X, y = pt3.Y;
+      float x = ptTest.X, y = ptTest.Y;
 
       // Flip the the points on the x axis to remove extra work
       // Since we want to see if x is <= CloseDistance away from our
@@ -273,7 +270,7 @@ namespace Obvivia.Interfaces.OrderProvider {
         // changing the distance being measured.
         ty = -ty;
         liy = -liy;
-        y = -pt3.Y;
+        y = -ptTest.Y;
       }
 
       lix -= tx;

@@ -71,12 +71,10 @@ namespace Obvivia.Interfaces.OrderProvider
         /// </summary>
         public void SaveToXml(XmlElement xmlThis, bool UseEnglishUnits)
         {
-            float nTabPosition;
             XmlElement xmlTab;
             float nValue;
-            foreach (float nItem in lstPositions)
+            foreach (float nTabPosition in lstPositions)
             {
-                nTabPosition = nItem;
                 xmlTab = xmlThis.OwnerDocument.CreateElement("Tab");
                 nValue = nTabPosition;
                 if (UseEnglishUnits)

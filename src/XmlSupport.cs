@@ -593,11 +593,9 @@ namespace Obvivia.Interfaces.OrderProvider
 
             if (xml.NodeType == XmlNodeType.Text)
             {
-                // FromBase64String throws on bad data. The null check is always true, because a
-                // constructor never returns null.
+                // FromBase64String throws on bad data.
                 MemoryStream ms = new MemoryStream(Convert.FromBase64String(xml.Value));
-                if (null != ms)
-                    Result = Image.FromStream(ms);
+                Result = Image.FromStream(ms);
             }
 
             while (!xml.EOF && xml.NodeType != XmlNodeType.EndElement) xml.Read();

@@ -518,7 +518,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
         {
             float flag = ReadNumber();
             // SVG flags are 0 or 1; any value other than zero is treated as true.
-            return flag == 0 ? false : true;
+            return flag != 0;
         }
 
         /// <summary>

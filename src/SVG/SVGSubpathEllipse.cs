@@ -131,7 +131,6 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 
 			float x = (x1 - x2) / 2.0f;
 			float y = (y1 - y2) / 2.0f;
-			phi = nPhi;
 
 			// If phi value greater than 360 the trig functions don't like it.
 			phi %= 360.0f;
