@@ -80,7 +80,7 @@ namespace Obvivia.Interfaces.OrderProvider
 		
 		private static ProductProvider CreateProvider( Type t, string DataDirectory )
 		{
-			ProductProvider		d;
+			ProductProvider		pp;
 			ConstructorInfo		ci;
 			
 			try
@@ -95,9 +95,9 @@ namespace Obvivia.Interfaces.OrderProvider
 					
 				// Needs a public parameterless constructor. Initialize runs before the provider is
 				// returned, so one that throws there is left out.
-				d = ( ProductProvider ) ci.Invoke( null );
-				d.Initialize( DataDirectory );
-				return d;
+				pp = ( ProductProvider ) ci.Invoke( null );
+				pp.Initialize( DataDirectory );
+				return pp;
 			}
 			catch ( Exception ex )
 			{

@@ -297,7 +297,7 @@ namespace Obvivia.Interfaces.OrderProvider
 			// Gives n segment pairs, closing with the segment from the last vertex back to the
 			// first. Three vertices give six points. An empty array throws at VertexPoints[0].
 			int n = VertexPoints.GetLength( 0 );
-			PointF[] ptFirst = new PointF[ n * 2 ];
+			PointF[] ptLines = new PointF[ n * 2 ];
 			PointF ptStart = VertexPoints[ 0 ];
 			PointF ptTemp = ptStart;
 			int i;
@@ -305,14 +305,14 @@ namespace Obvivia.Interfaces.OrderProvider
 			for ( i=1; i<n; i++ )
 			{
 				int k = i - 1;
-				ptFirst[ k * 2 ] = ptTemp;
+				ptLines[ k * 2 ] = ptTemp;
 				ptTemp = VertexPoints[ i ];
-				ptFirst[ k * 2 + 1 ] = ptTemp;
+				ptLines[ k * 2 + 1 ] = ptTemp;
 			}
 
-			ptFirst[ n * 2 - 2 ] = ptTemp;
-			ptFirst[ n * 2 - 1 ] = ptStart;
-			return ptFirst;
+			ptLines[ n * 2 - 2 ] = ptTemp;
+			ptLines[ n * 2 - 1 ] = ptStart;
+			return ptLines;
 		}
 
 		/// <summary>

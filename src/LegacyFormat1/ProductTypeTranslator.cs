@@ -6,18 +6,18 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1
     /// </summary>
     internal class ProductTypeTranslator : XmlTranslator
     {
-        ProductType qt;
+        ProductType pt;
 
         public ProductTypeTranslator(ProductType Target)
         {
-            qt = Target;
+            pt = Target;
         }
 
         public override string ConvertToString
         {
             get
             {
-                switch (qt)
+                switch (pt)
                 {
                     case ProductType.FixedPagePrint: return ("FixedPagePrint");
                     case ProductType.CustomPagePrint: return ("CustomPagePrint");
@@ -39,12 +39,12 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1
                     case "fixedpageprint": return (ProductType.FixedPagePrint);
                     case "custompageprint": return (ProductType.CustomPagePrint);
                     case "photobook": return (ProductType.Photobook);
-                    default: return (qt);
+                    default: return (pt);
                 }
             }
             catch
             {
-                return (qt);
+                return (pt);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat1
         {
             get
             {
-                return (qt);
+                return (pt);
             }
         }
     }

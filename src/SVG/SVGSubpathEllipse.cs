@@ -138,10 +138,10 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			float cosphi = (float) Math.Cos(phiInRadians);
 			float sinphi = (float)Math.Sin(phiInRadians);
 
-			// Rotates the half-chord into the ellipse's own axes; x1p and yp are the start point
+			// Rotates the half-chord into the ellipse's own axes; x1p and y1p are the start point
 			// relative to the chord midpoint in that frame.
 			float x1p = cosphi * x + sinphi * y;
-			float yp = -sinphi * x + cosphi * y;
+			float y1p = -sinphi * x + cosphi * y;
 
 			// Step #2: Ensure radii are positive
 			rx = Math.Abs(rx);
@@ -152,7 +152,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			float rxsq = rx * rx;
 			float rysq = ry * ry;
 			float x1psq = x1p * x1p;
-			float y1psq = yp * yp;
+			float y1psq = y1p * y1p;
 			float lambda = ((x1psq / rxsq)) + ((y1psq / rysq));
 			// Lambda above 1 means the radii cannot span the chord; scaling both by sqrt(lambda)
 			// makes the ellipse just reach, e.g. lambda 4 doubles both radii.
@@ -173,7 +173,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			// zero places the center on the chord midpoint instead of yielding NaN.
 			sum = (sum < 0.0f) ? 0.0f : sum;
 			float coeff = sign * (float)Math.Sqrt(sum);
-			float cxp = coeff * (rx * yp / ry);
+			float cxp = coeff * (rx * y1p / ry);
 			float cyp = coeff * -(ry * x1p / rx);
 
 			float sx2 = (x1 + x2) / 2.0f;
@@ -184,9 +184,9 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 			cy = sy2 + ((sinphi * cxp) + (cosphi * cyp));
 
 			float ux = (x1p - cxp) / rx;
-			float uy = (yp - cyp) / ry;
+			float uy = (y1p - cyp) / ry;
 			float vx = (-x1p - cxp) / rx;
-			float vy = (-yp - cyp) / ry;
+			float vy = (-y1p - cyp) / ry;
 			float n = (float)Math.Sqrt((ux * ux) + (uy * uy));
 			float p = ux;
 
@@ -261,7 +261,7 @@ namespace Obvivia.Interfaces.OrderProvider.SVG
 				float fCurrentAngle = MathSupport.DegressToRadians(theta1);
 				PointF ptEllipsePoint;
 				// Runs nPoints + 1 times so both the start and end angles are emitted.
-				for (int fPoint = 0; fPoint <= nPoints; fPoint++)
+				for (int nPoint = 0; nPoint <= nPoints; nPoint++)
 				{
 					ptEllipsePoint = new PointF(
 						rx * (float)Math.Cos(fCurrentAngle),
