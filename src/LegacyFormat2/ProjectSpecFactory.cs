@@ -10,19 +10,19 @@ namespace Obvivia.Interfaces.OrderProvider.LegacyFormat2 {
     /// unrecognised type returns null, as does any builder that fails.
     /// </summary>
     public static Obvivia.Interfaces.OrderProvider.ProjectSpec CreateFromXml(XmlElement xmlThis) {
-      ProjectSpec pl = new ProjectSpec();
-      pl.LoadFromXml(xmlThis);
-      switch (pl.ProjectType) {
+      ProjectSpec psOld = new ProjectSpec();
+      psOld.LoadFromXml(xmlThis);
+      switch (psOld.ProjectType) {
         case ProjectType.BoundBook:
-          return CreateBoundBookProject(pl);
+          return CreateBoundBookProject(psOld);
         case ProjectType.Calendar:
-          return CreateCalendarProject(pl);
+          return CreateCalendarProject(psOld);
         case ProjectType.Other:
-          return CreateOtherProject(pl);
+          return CreateOtherProject(psOld);
         case ProjectType.PagePrint:
-          return CreatePagePrintProject(pl);
+          return CreatePagePrintProject(psOld);
         case ProjectType.Card:
-          return CreateCardProject(pl);
+          return CreateCardProject(psOld);
         default:
           return null;
       }
